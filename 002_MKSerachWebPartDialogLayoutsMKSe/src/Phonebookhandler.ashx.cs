@@ -1,0 +1,57 @@
+namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Data;
+    using System.Data.SqlClient;
+    using System.Linq;
+    using System.Web;
+    using System.Web.Script.Serialization;
+    using System.Web.UI.WebControls;
+    using Microsoft.SharePoint;
+
+    public class Phonebookhandler : IHttpHandler
+    {
+        public static string constr = "Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True";
+        public bool IsReusable => false;
+
+        public void ProcessRequest(HttpContext context)
+        {
+            if (!string.IsNullOrEmpty(context.Request.QueryString["term"]))
+
+            {
+                List<string> listaFake = new List<string>();
+                SqlConnection conn = new SqlConnection(constr);
+                SPSecurity.RunWithElevatedPrivileges(delegate ()
+                {
+                    string procurar = context.Request.QueryString["term"];
+                    try
+                    {
+                        conn.Open();
+                        SqlCommand cmd = new SqlCommand("Select FirstName + ' ' + LastName as FullName from mkPeople WHERE FirstName LIKE @term + '%'", conn);
+                        cmd.Parameters.AddWithValue("@term", procurar);
+                        SqlDataReader dr = cmd.ExecuteReader();
+                        while (dr.Read())
+                        {
+                            listaFake.Add(dr["FullName"].ToString());
+                        }
+
+                        context.Response.Write(new JavaScriptSerializer().Serialize(listaFake));
+                    }
+                    catch (Exception)
+                    {
+                        var myList = new List<string> { "ActionScript", "AppleScript", "Asp", "BASIC", "C", "C++", "Clojure", "COBOL", "ColdFusion", "Erlang", "Fortran", "Groovy", "Haskell", "Java", "JavaScript", "Lisp", "Perl", "PHP", "Python", "Ruby", "Scala", "Scheme" };
+                        var results = myList.Where(f => f.StartsWith(procurar, StringComparison.OrdinalIgnoreCase)).ToList();
+                        context.Response.Write(new JavaScriptSerializer().Serialize(results));
+                    }
+                });
+                conn.Close();
+            }
+        }
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

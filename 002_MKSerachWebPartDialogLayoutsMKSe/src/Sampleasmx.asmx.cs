@@ -1,0 +1,32 @@
+namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
+{
+    using System.Collections.Generic;
+    using System.Data;
+    using System.Data.SqlClient;
+    using System.Web.Services;
+
+    public class Sampleasmx : WebService
+    {
+        [WebMethod]
+        public List<string> GetNames(string term)
+        {
+            string constr = "Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True";
+            var countrylist = new List<string>();
+            using (var con = new SqlConnection(constr))
+            {
+                var cmd = new SqlCommand("spGetNames", con) { CommandType = CommandType.StoredProcedure };
+                var param = new SqlParameter() { ParameterName = "@term", Value = term };
+                cmd.Parameters.Add(param);
+
+                con.Open();
+                SqlDataReader rdr = cmd.ExecuteReader();
+                while (rdr.Read())
+                {
+                    countrylist.Add(rdr["Name"].ToString());
+                }
+
+                return countrylist;
+            }
+        }
+    }
+}
