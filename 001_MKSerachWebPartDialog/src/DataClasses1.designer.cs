@@ -12,7 +12,7 @@ namespace MKSerachWebPartDialog
 	{
 		private static System.Data.Linq.Mapping.MappingSource mappingSource = new AttributeMappingSource();
 
-        public static string conn= "Data Source=sqlhost.example,510;Initial Catalog=mkPeople;Integrated Security=True";
+        public static string conn = System.Configuration.ConfigurationManager.ConnectionStrings["mkPeople"].ConnectionString;
 
         public DataClasses1DataContext():
 				base(conn, mappingSource)

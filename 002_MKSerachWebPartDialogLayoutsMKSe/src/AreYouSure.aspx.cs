@@ -17,7 +17,9 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
         }
         protected void BtnSubmit_Click(object sender, EventArgs e)
         {
-           
+            Context.Response.Write("<script type='text/javascript'>window.frameElement.commitPopup();</script>");
+            Context.Response.Flush();
+            Context.Response.End();
         }
     }            
 }

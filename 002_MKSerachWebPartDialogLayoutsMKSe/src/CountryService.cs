@@ -10,7 +10,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
         [WebMethod]
         public List<string> GetNames(string term)
         {
-            string constr = "Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True";
+            string constr = System.Configuration.ConfigurationManager.ConnectionStrings["mkPeople"].ConnectionString;
             var countrylist = new List<string>();
             using (var con = new SqlConnection(constr))
             {

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using System.Data;
 using Microsoft.SharePoint.WebControls;
 using Microsoft.SharePoint;
-using Microsoft.SharePoint.Administration;
 using Microsoft.Office.Server.UserProfiles;
 
 namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog

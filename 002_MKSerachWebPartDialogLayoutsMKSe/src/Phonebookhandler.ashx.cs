@@ -12,7 +12,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
     public class Phonebookhandler : IHttpHandler
     {
-        public static string constr = "Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True";
+        public static string constr = System.Configuration.ConfigurationManager.ConnectionStrings["mkPeople"].ConnectionString;
         public bool IsReusable => false;
 
         public void ProcessRequest(HttpContext context)

@@ -14,7 +14,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
     public class Users1 : LayoutsPageBase
     {
-        public static string conn = "Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True";
+        public static string conn = System.Configuration.ConfigurationManager.ConnectionStrings["mkPeople"].ConnectionString;
 
         protected UpdatePanel GridPanel;
         protected TextBox SearchTopic;
@@ -47,7 +47,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
             SPSecurity.RunWithElevatedPrivileges(delegate ()
                 {
-                SqlConnection conn = new SqlConnection("Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True");
+                SqlConnection conn = new SqlConnection(Users1.conn);
                 SqlCommand cmd = new SqlCommand("Select HRID,FirstName, LastName from mkPeople WHERE FirstName LIKE @searchPattern + '%'", conn);
                 cmd.Parameters.AddWithValue("@searchPattern", searchPattern);
                 conn.Open();
@@ -159,7 +159,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             string query2 = "UPDATE PeopleImportContactsPhone SET PhoneNumber = @PhoneNumber WHERE HRID = @Id and PhoneTypeID = 5;";
             string query3 = "UPDATE PeopleImportContactsPhone SET PhoneNumber = @PhoneNumber WHERE HRID = @Id and PhoneTypeID = 1;";
             string query4 = "UPDATE mkPeopleAlternateContact SET SecondaryHRID = @SecondaryHRID WHERE HRID = @Id;";
-            SqlConnection con = new SqlConnection("Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True");
+            SqlConnection con = new SqlConnection(Users1.conn);
             SqlCommand cmd = new SqlCommand(query, con);
             cmd.Parameters.AddWithValue("@Workstation", clocation);
             cmd.Parameters.AddWithValue("@Id", Id);
@@ -237,7 +237,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             SPSecurity.RunWithElevatedPrivileges(delegate ()
             {
 
-                SqlConnection conn = new SqlConnection("Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True");
+                SqlConnection conn = new SqlConnection(Users1.conn);
                 // open connection
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("Select FirstName + ' ' + LastName as FullName from mkPeople WHERE HRID = @Hrid;", conn);
@@ -260,7 +260,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             SPSecurity.RunWithElevatedPrivileges(delegate ()
             {
 
-                SqlConnection conn = new SqlConnection("Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True");
+                SqlConnection conn = new SqlConnection(Users1.conn);
                 // open connection
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("Select HRID  from mkPeople WHERE FirstName = @FirstName and LastName = @LastName;", conn);
@@ -285,7 +285,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             SPSecurity.RunWithElevatedPrivileges(delegate ()
             {
 
-                SqlConnection conn = new SqlConnection("Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True");
+                SqlConnection conn = new SqlConnection(Users1.conn);
 
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("Select PhoneNumber from PeopleImportContactsPhone WHERE HRID = @Hrid and PhoneTypeID = 1;", conn);
@@ -308,7 +308,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             string EmpWorkNum = string.Empty;
             SPSecurity.RunWithElevatedPrivileges(delegate ()
             {
-                SqlConnection conn = new SqlConnection("Data Source=sqlserver.example,510;Initial Catalog=mkPeople;Integrated Security=True");
+                SqlConnection conn = new SqlConnection(Users1.conn);
                 // open connection
                 conn.Open();
                 SqlCommand cmd = new SqlCommand("Select PhoneNumber from PeopleImportContactsPhone WHERE HRID = @Hrid and PhoneTypeID = 5;", conn);
