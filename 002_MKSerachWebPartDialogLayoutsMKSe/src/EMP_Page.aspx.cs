@@ -23,7 +23,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
         {
             SPServiceContext context = SPServiceContext.GetContext(SPContext.Current.Site);
             UserProfileManager profileManager = new UserProfileManager(context);
-            string searchPattern = "Sampleton";
+            string searchPattern = SearchTopic.Text.Trim();
 
             ProfileBase[] profiles = profileManager.Search(searchPattern);
             DataTable profileRecords = new DataTable();

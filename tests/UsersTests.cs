@@ -1,0 +1,71 @@
+namespace MKSerachWebPartDialog.Tests
+{
+    using System.Linq;
+    using Xunit;
+
+    public class UsersTests
+    {
+        private static Site Search(string page, string text)
+        {
+            Site site = new Site(page);
+            site.Post("SearchTopic", text, "SearchBtn", "Search");
+            return site;
+        }
+
+        private static Site Edit(string firstName)
+        {
+            Site page = Search("Users1.aspx", firstName);
+            page.Click("Edit");
+            Assert.Contains("example(0);", page.Html);
+            return page;
+        }
+
+        private static string Update(Site page, string alternateContact)
+        {
+            page.Click("Update", page.Name("txtWorkstation"), "WS-900", page.Name("txtBusinessPhone"), "555-9000",
+                page.Name("txtMobilePhone"), "0770-9000", page.Name("txtAlternateContact"), alternateContact);
+            return page.Text;
+        }
+
+        [Fact]
+        public void SearchFindsEmployeesByStartOfFirstName()
+        {
+            string text = Search("Users1.aspx", "al").Text;
+            Assert.Contains("1001 Alice Smith", text);
+            Assert.Contains("1002 Albert Jones", text);
+            Assert.Contains("1006 Alan Black", text);
+            Assert.DoesNotContain("Smith Black", text);
+            Assert.DoesNotContain("Carol", text);
+        }
+
+        [Fact]
+        public void UpdateSavesContactsToDatabaseAndProfile()
+        {
+            Site page = Edit("Carol");
+            Assert.Contains("value=\"0770-1004\"", page.Html);
+            Assert.Contains("value=\"Bob Brown\"", page.Html);
+            Assert.Contains("1004 Carol White WS-900 555-9000 0770-9000 Alan Black MK\\cwhite", Update(page, "Alan Black"));
+            using (DataClasses1DataContext db = new DataClasses1DataContext())
+            {
+                Assert.Equal("1006", db.mkPeopleAlternateContacts.Single(a => a.HRID == "1004").SecondaryHRID);
+                Assert.Equal("555-9000", db.PeopleImportContactsPhones.Single(p => p.HRID == "1004" && p.PhoneTypeID == 1).PhoneNumber);
+            }
+        }
+
+        [Fact]
+        public void OneWordAlternateContactShowsErrorAndCancelKeepsRow()
+        {
+            Site page = Edit("David");
+            Assert.Contains("IndexOutOfRangeException", Update(page, "Alan"));
+            page.Click("Cancel");
+            Assert.Contains("1005 David Green WS-105 555-1005 0770-1005 Alan Black", page.Text);
+        }
+
+        [Fact]
+        public void ProfileSearchListsIdAndDepartment()
+        {
+            string text = Search("EMP_Page.aspx", "Al").Text;
+            Assert.Contains("ID Department 1 IT 2 Finance 6 IT", text);
+        }
+    }
+}
