@@ -12,7 +12,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
     public class Phonebookhandler : IHttpHandler
     {
-        public static string constr = System.Configuration.ConfigurationManager.ConnectionStrings["mkPeople"].ConnectionString;
+        public static string constr = DataClasses1DataContext.conn;
         public bool IsReusable => false;
 
         public void ProcessRequest(HttpContext context)

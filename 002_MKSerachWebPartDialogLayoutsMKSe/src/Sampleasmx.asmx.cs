@@ -10,7 +10,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
         [WebMethod]
         public List<string> GetNames(string term)
         {
-            string constr = System.Configuration.ConfigurationManager.ConnectionStrings["mkPeople"].ConnectionString;
+            string constr = DataClasses1DataContext.conn;
             var countrylist = new List<string>();
             using (var con = new SqlConnection(constr))
             {

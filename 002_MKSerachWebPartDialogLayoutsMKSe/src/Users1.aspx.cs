@@ -14,7 +14,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
     public class Users1 : LayoutsPageBase
     {
-        public static string conn = System.Configuration.ConfigurationManager.ConnectionStrings["mkPeople"].ConnectionString;
+        public static string conn = DataClasses1DataContext.conn;
 
         protected UpdatePanel GridPanel;
         protected TextBox SearchTopic;
