@@ -128,7 +128,7 @@ namespace SqlServer
                     {
                         Answer(w, type, message);
                     }
-                    Send(stream, answer.ToArray(), type == 0x12 ? (byte)0x12 : (byte)0x04, packetSize);
+                    Send(stream, answer.ToArray(), packetSize);
                 }
             }
         }
@@ -168,7 +168,7 @@ namespace SqlServer
             return true;
         }
 
-        private static void Send(Stream stream, byte[] data, byte type, int packetSize)
+        private static void Send(Stream stream, byte[] data, int packetSize)
         {
             int offset = 0;
             byte id = 1;
@@ -176,7 +176,7 @@ namespace SqlServer
             {
                 int length = Math.Min(packetSize - 8, data.Length - offset);
                 bool last = offset + length == data.Length;
-                stream.Write(new byte[] { type, (byte)(last ? 1 : 0), (byte)((length + 8) >> 8), (byte)(length + 8), 0, 0, id++, 0 }, 0, 8);
+                stream.Write(new byte[] { 0x04, (byte)(last ? 1 : 0), (byte)((length + 8) >> 8), (byte)(length + 8), 0, 0, id++, 0 }, 0, 8);
                 stream.Write(data, offset, length);
                 offset += length;
             }
