@@ -7,9 +7,7 @@ namespace MKSerachWebPartDialog.Tests
     {
         private static Site Search(string text)
         {
-            Site page = new Site("Dialog.aspx");
-            page.Post("SearchTopic", text, "SearchBtn", "Search");
-            return page;
+            return Site.Search("Dialog.aspx", text);
         }
 
         private static Site Add(string title)

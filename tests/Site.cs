@@ -20,6 +20,14 @@ namespace MKSerachWebPartDialog.Tests
 
         public string Html { get; private set; }
 
+        // The page after its SearchBtn was pressed with the text in SearchTopic.
+        public static Site Search(string path, string text)
+        {
+            Site page = new Site(path);
+            page.Post("SearchTopic", text, "SearchBtn", "Search");
+            return page;
+        }
+
         // The page as a reader sees it: no scripts, no tags.
         public string Text
         {

@@ -5,16 +5,9 @@ namespace MKSerachWebPartDialog.Tests
 
     public class UsersTests
     {
-        private static Site Search(string page, string text)
-        {
-            Site site = new Site(page);
-            site.Post("SearchTopic", text, "SearchBtn", "Search");
-            return site;
-        }
-
         private static Site Edit(string firstName)
         {
-            Site page = Search("Users1.aspx", firstName);
+            Site page = Site.Search("Users1.aspx", firstName);
             page.Click("Edit");
             Assert.Contains("example(0);", page.Html);
             return page;
@@ -30,7 +23,7 @@ namespace MKSerachWebPartDialog.Tests
         [Fact]
         public void SearchFindsEmployeesByStartOfFirstName()
         {
-            string text = Search("Users1.aspx", "al").Text;
+            string text = Site.Search("Users1.aspx", "al").Text;
             Assert.Contains("1001 Alice Smith", text);
             Assert.Contains("1002 Albert Jones", text);
             Assert.Contains("1006 Alan Black", text);
@@ -64,7 +57,7 @@ namespace MKSerachWebPartDialog.Tests
         [Fact]
         public void ProfileSearchListsIdAndDepartment()
         {
-            string text = Search("EMP_Page.aspx", "Al").Text;
+            string text = Site.Search("EMP_Page.aspx", "Al").Text;
             Assert.Contains("ID Department 1 IT 2 Finance 6 IT", text);
         }
     }
