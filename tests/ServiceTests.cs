@@ -1,9 +1,12 @@
 namespace MKSerachWebPartDialog.Tests
 {
     using System.Collections.Specialized;
+    using System.IO;
     using System.Linq;
     using System.Text;
+    using System.Web;
     using System.Xml.Linq;
+    using MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog;
     using Xunit;
 
     public class ServiceTests
@@ -13,6 +16,17 @@ namespace MKSerachWebPartDialog.Tests
         {
             Assert.Equal("[\"Alice Smith\",\"Albert Jones\",\"Alan Black\"]", Site.Client().DownloadString(Site.Root + "Phonebookhandler.ashx?term=Al"));
             Assert.Equal("", Site.Client().DownloadString(Site.Root + "Phonebookhandler.ashx"));
+        }
+
+        [Fact]
+        public void HandlerAnswersAnErrorWithoutTheDatabase()
+        {
+            StringWriter answer = new StringWriter();
+            HttpContext context = new HttpContext(new HttpRequest("Phonebookhandler.ashx", Site.Root + "Phonebookhandler.ashx", "term=ja"), new HttpResponse(answer));
+            Phonebookhandler.constr = "Data Source=127.0.0.1,1;User ID=mk;Password=mk;Connect Timeout=2";
+            new Phonebookhandler().ProcessRequest(context);
+            Assert.Equal(500, context.Response.StatusCode);
+            Assert.Equal("", answer.ToString());
         }
 
         private static string[] GetNames(string service, string term)

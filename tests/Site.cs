@@ -2,7 +2,7 @@ namespace MKSerachWebPartDialog.Tests
 {
     using System.Collections.Specialized;
     using System.Linq;
-        using System.Net;
+    using System.Net;
     using System.Text;
     using System.Text.RegularExpressions;
 

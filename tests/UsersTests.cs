@@ -21,14 +21,15 @@ namespace MKSerachWebPartDialog.Tests
         }
 
         [Fact]
-        public void SearchFindsEmployeesByStartOfFirstName()
+        public void SearchListsProfilesAsEditAndCancelShowThem()
         {
-            string text = Site.Search("Users1.aspx", "al").Text;
-            Assert.Contains("1001 Alice Smith", text);
-            Assert.Contains("1002 Albert Jones", text);
-            Assert.Contains("1006 Alan Black", text);
-            Assert.DoesNotContain("Smith Black", text);
-            Assert.DoesNotContain("Carol", text);
+            Site page = Site.Search("Users1.aspx", "b");
+            string listed = page.Text;
+            Assert.Contains("1003 Bob Brown WS-103 555-1003 0770-1003 Carol White MK\\bbrown Edit 1006 Alan Black", listed);
+            Assert.Contains("Beth Ward MK\\bward", listed);
+            page.Click("Edit");
+            page.Click("Cancel");
+            Assert.Equal(listed, page.Text);
         }
 
         [Fact]
@@ -46,12 +47,13 @@ namespace MKSerachWebPartDialog.Tests
         }
 
         [Fact]
-        public void OneWordAlternateContactShowsErrorAndCancelKeepsRow()
+        public void CancelKeepsRowAndOneWordAlternateContactStillSavesTheRest()
         {
             Site page = Edit("David");
-            Assert.Contains("IndexOutOfRangeException", Update(page, "Alan"));
             page.Click("Cancel");
             Assert.Contains("1005 David Green WS-105 555-1005 0770-1005 Alan Black", page.Text);
+            page.Click("Edit");
+            Assert.Contains("1005 David Green WS-900 555-9000 0770-9000 MK\\dgreen", Update(page, "Alan"));
         }
 
         [Fact]

@@ -132,11 +132,11 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             {
                 if (e.CommandName.Equals("Insert"))
                 {
-                    using (SPSite site = new SPSite(SPContext.Current.Web.Url))
+                    SPSecurity.RunWithElevatedPrivileges(delegate()
                     {
-                        using (SPWeb web = site.OpenWeb())
+                        using (SPSite site = new SPSite(SPContext.Current.Web.Url))
                         {
-                            SPSecurity.RunWithElevatedPrivileges(delegate()
+                            using (SPWeb web = site.OpenWeb())
                             {
                                 TextBox mNewName = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewTopic");
                                 TextBox mNewEmail = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewName");
@@ -156,9 +156,9 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                                 newItem.Update();
 
                                 Bindregiondata();
-                            });
+                            }
                         }
-                    }
+                    });
                 }
                 if (e.CommandName.Equals("Cancel2"))
                 {

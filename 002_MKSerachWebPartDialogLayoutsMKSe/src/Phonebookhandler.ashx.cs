@@ -40,9 +40,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                     }
                     catch (Exception)
                     {
-                        var myList = new List<string> { "ActionScript", "AppleScript", "Asp", "BASIC", "C", "C++", "Clojure", "COBOL", "ColdFusion", "Erlang", "Fortran", "Groovy", "Haskell", "Java", "JavaScript", "Lisp", "Perl", "PHP", "Python", "Ruby", "Scala", "Scheme" };
-                        var results = myList.Where(f => f.StartsWith(procurar, StringComparison.OrdinalIgnoreCase)).ToList();
-                        context.Response.Write(new JavaScriptSerializer().Serialize(results));
+                        context.Response.StatusCode = 500;
                     }
                 });
                 conn.Close();

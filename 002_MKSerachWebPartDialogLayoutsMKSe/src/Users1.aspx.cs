@@ -61,8 +61,10 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
                     dt.Rows.Add(row);
                 }
+                dr.Close();
                 cmd.Dispose();
                 cmd = null;
+                conn.Close();
             });
             Phonebookgrid.DataSource = dt;
             Phonebookgrid.DataBind();
@@ -100,11 +102,11 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                 row["Workstation"] = (profile["Workstation"].Count) > 0 ? profile["Workstation"].Value : string.Empty;
 
                 string BusinessPhone = string.Empty;
-                BusinessPhone = GetBusinessById(profile["employeeID"].Value.ToString().Trim());
+                BusinessPhone = GetBusinessById(row["employeeID"].ToString().Trim());
                 row["BusinessPhone"] = BusinessPhone;
 
                 string WorkMobilePhone = string.Empty;
-                WorkMobilePhone = GetWorkById(profile["employeeID"].Value.ToString().Trim());
+                WorkMobilePhone = GetWorkById(row["employeeID"].ToString().Trim());
                 row["WorkMobilePhone"] = WorkMobilePhone;
 
                 string AlternateContact = string.Empty;
@@ -138,7 +140,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
                 string[] Fullname = AlternateContact.Text.Split(' ');
                 string firstname = Fullname[0].Trim();
-                string lastname = Fullname[1].Trim();
+                string lastname = Fullname.Length > 1 ? Fullname[1].Trim() : string.Empty;
                 string hridstr = GetHRIDByName(firstname, lastname);
 
                 Label accountname = (Label)Phonebookgrid.Rows[e.RowIndex].Cells[7].FindControl("lbAccountName");
@@ -159,7 +161,8 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             string query2 = "UPDATE PeopleImportContactsPhone SET PhoneNumber = @PhoneNumber WHERE HRID = @Id and PhoneTypeID = 5;";
             string query3 = "UPDATE PeopleImportContactsPhone SET PhoneNumber = @PhoneNumber WHERE HRID = @Id and PhoneTypeID = 1;";
             string query4 = "UPDATE mkPeopleAlternateContact SET SecondaryHRID = @SecondaryHRID WHERE HRID = @Id;";
-            SqlConnection con = new SqlConnection(Users1.conn);
+            using (SqlConnection con = new SqlConnection(Users1.conn))
+            {
             SqlCommand cmd = new SqlCommand(query, con);
             cmd.Parameters.AddWithValue("@Workstation", clocation);
             cmd.Parameters.AddWithValue("@Id", Id);
@@ -187,6 +190,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             cmd4.Dispose();
             cmd4 = null;
             con.Close();
+            }
 
 
             UserProfile profile = null;
@@ -227,7 +231,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
         protected void SearchBtn_Click(object sender, EventArgs e)
         {
-            BindregiondataSQL();
+            Bindregiondata();
 
         }
 
