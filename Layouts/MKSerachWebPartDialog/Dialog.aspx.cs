@@ -28,7 +28,6 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                 using (SPWeb oSPWeb = oSPsite.OpenWeb())
                 {
                     SPList oSPList = Web.Lists["CustomList"];
-                    DataTable dtProduct = null;
                     SPQuery oQuery = new SPQuery();
                     oQuery.ViewFields = "<FieldRef Name='Id' />" +
                     "<FieldRef Name='Title' />" +
@@ -53,8 +52,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                     oQuery.Query = query;
                     oQuery.RowLimit = 30;
                     SPListItemCollection collListItem = oSPList.GetItems(oQuery);
-                    dtProduct = collListItem.GetDataTable();
-                    Phonebookgrid.DataSource = dtProduct;
+                    Phonebookgrid.DataSource = collListItem.GetDataTable();
                     Phonebookgrid.DataBind();
                 }
             }
@@ -138,18 +136,16 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                         {
                             using (SPWeb web = site.OpenWeb())
                             {
-                                TextBox mNewName = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewTopic");
-                                TextBox mNewEmail = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewName");
-                                TextBox mNewMobile1 = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewNumber");
+                                TextBox mNewTopic = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewTopic");
+                                TextBox mNewName = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewName");
+                                TextBox mNewNumber = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewNumber");
                                 TextBox mNewLocation = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewLocation");
                                 TextBox mNewNotes = (TextBox)Phonebookgrid.FooterRow.Cells[1].FindControl("txtNewNotes");
                                 SPList myList = web.Lists.TryGetList("CustomList");
-                                SPListItemCollection collListItem = myList.GetItems();
-                                DataTable dtProduct = collListItem.GetDataTable();
                                 SPListItem newItem = myList.Items.Add();
-                                newItem["Title"] = mNewName.Text;
-                                newItem["ContactName"] = mNewEmail.Text;
-                                newItem["ContactNumber"] = mNewMobile1.Text;
+                                newItem["Title"] = mNewTopic.Text;
+                                newItem["ContactName"] = mNewName.Text;
+                                newItem["ContactNumber"] = mNewNumber.Text;
                                 newItem["Location"] = mNewLocation.Text;
                                 newItem["Notes"] = mNewNotes.Text;
 
@@ -207,8 +203,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                     SPSecurity.RunWithElevatedPrivileges(delegate()
                     {
                         SPList phbooklist = web.Lists.TryGetList("CustomList");
-                        SPListItem removeSelectedItem = null;
-                        removeSelectedItem = phbooklist.GetItemById(int.Parse(ItemId));
+                        SPListItem removeSelectedItem = phbooklist.GetItemById(int.Parse(ItemId));
                         web.AllowUnsafeUpdates = true;
                             removeSelectedItem.Delete();
                         phbooklist.Update();

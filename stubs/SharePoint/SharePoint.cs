@@ -128,11 +128,6 @@ namespace Microsoft.SharePoint
             get { return GetItems(new SPQuery()); }
         }
 
-        public SPListItemCollection GetItems()
-        {
-            return Items;
-        }
-
         public SPListItemCollection GetItems(SPQuery query)
         {
             lock (Rows)
