@@ -11,7 +11,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
         public List<string> GetNames(string term)
         {
             string constr = DataClasses1DataContext.conn;
-            var countrylist = new List<string>();
+            var names = new List<string>();
             using (var con = new SqlConnection(constr))
             {
                 var cmd = new SqlCommand("spGetNames", con) { CommandType = CommandType.StoredProcedure };
@@ -21,10 +21,10 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                 SqlDataReader rdr = cmd.ExecuteReader();
                 while (rdr.Read())
                 {
-                    countrylist.Add(rdr["FirstName"].ToString());
+                    names.Add(rdr["FirstName"].ToString());
                 }
 
-                return countrylist;
+                return names;
             }
         }
     }

@@ -4,7 +4,6 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
     using System.Collections.Generic;
     using System.Data;
     using System.Data.SqlClient;
-    using System.Linq;
     using System.Web;
     using System.Web.Script.Serialization;
     using System.Web.UI.WebControls;
@@ -20,23 +19,23 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             if (!string.IsNullOrEmpty(context.Request.QueryString["term"]))
 
             {
-                List<string> listaFake = new List<string>();
+                List<string> names = new List<string>();
                 SqlConnection conn = new SqlConnection(constr);
                 SPSecurity.RunWithElevatedPrivileges(delegate ()
                 {
-                    string procurar = context.Request.QueryString["term"];
+                    string term = context.Request.QueryString["term"];
                     try
                     {
                         conn.Open();
                         SqlCommand cmd = new SqlCommand("Select FirstName + ' ' + LastName as FullName from mkPeople WHERE FirstName LIKE @term + '%'", conn);
-                        cmd.Parameters.AddWithValue("@term", procurar);
+                        cmd.Parameters.AddWithValue("@term", term);
                         SqlDataReader dr = cmd.ExecuteReader();
                         while (dr.Read())
                         {
-                            listaFake.Add(dr["FullName"].ToString());
+                            names.Add(dr["FullName"].ToString());
                         }
 
-                        context.Response.Write(new JavaScriptSerializer().Serialize(listaFake));
+                        context.Response.Write(new JavaScriptSerializer().Serialize(names));
                     }
                     catch (Exception)
                     {

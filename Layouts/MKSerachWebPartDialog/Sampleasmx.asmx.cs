@@ -11,7 +11,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
         public List<string> GetNames(string term)
         {
             string constr = DataClasses1DataContext.conn;
-            var countrylist = new List<string>();
+            var names = new List<string>();
             using (var con = new SqlConnection(constr))
             {
                 var cmd = new SqlCommand("spGetNames", con) { CommandType = CommandType.StoredProcedure };
@@ -22,10 +22,10 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                 SqlDataReader rdr = cmd.ExecuteReader();
                 while (rdr.Read())
                 {
-                    countrylist.Add(rdr["Name"].ToString());
+                    names.Add(rdr["Name"].ToString());
                 }
 
-                return countrylist;
+                return names;
             }
         }
     }

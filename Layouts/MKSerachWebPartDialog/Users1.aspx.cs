@@ -3,7 +3,6 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
     using System;
     using System.Data;
     using System.Data.SqlClient;
-    using System.Resources;
     using System.Text;
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
@@ -96,18 +95,14 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
 
                 DataRow row = dt.NewRow();
 
-                row["employeeID"] = (profile["employeeID"].Count) > 0 ? profile["employeeID"].Value : string.Empty;
-                row["FirstName"] = (profile["FirstName"].Count) > 0 ? profile["FirstName"].Value : string.Empty;
-                row["LastName"] = (profile["LastName"].Count) > 0 ? profile["LastName"].Value : string.Empty;
-                row["Workstation"] = (profile["Workstation"].Count) > 0 ? profile["Workstation"].Value : string.Empty;
+                row["employeeID"] = profile["employeeID"].Count > 0 ? profile["employeeID"].Value : string.Empty;
+                row["FirstName"] = profile["FirstName"].Count > 0 ? profile["FirstName"].Value : string.Empty;
+                row["LastName"] = profile["LastName"].Count > 0 ? profile["LastName"].Value : string.Empty;
+                row["Workstation"] = profile["Workstation"].Count > 0 ? profile["Workstation"].Value : string.Empty;
 
-                string BusinessPhone = string.Empty;
-                BusinessPhone = GetBusinessById(row["employeeID"].ToString().Trim());
-                row["BusinessPhone"] = BusinessPhone;
+                row["BusinessPhone"] = GetBusinessById(row["employeeID"].ToString().Trim());
 
-                string WorkMobilePhone = string.Empty;
-                WorkMobilePhone = GetWorkById(row["employeeID"].ToString().Trim());
-                row["WorkMobilePhone"] = WorkMobilePhone;
+                row["WorkMobilePhone"] = GetWorkById(row["employeeID"].ToString().Trim());
 
                 string AlternateContact = string.Empty;
                 if (profile["AlternateContactHRID"].Count > 0)
@@ -117,7 +112,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
                 }
 
                 row["AlternateContact"] = AlternateContact;
-                row["AccountName"] = (profile["AccountName"].Count) > 0 ? profile["AccountName"].Value : string.Empty;
+                row["AccountName"] = profile["AccountName"].Count > 0 ? profile["AccountName"].Value : string.Empty;
 
                 dt.Rows.Add(row);
             }
@@ -150,7 +145,7 @@ namespace MKSerachWebPartDialog.Layouts.MKSerachWebPartDialog
             }
             catch (Exception ex)
             {
-                Label1.Text = ex.ToString(); ;
+                Label1.Text = ex.ToString();
             }
         }
         public void UpdateRow(string Id, string BusinessPhone, string clocation, string WorkPhone, string AlternateContact, string AccountName, string hridstr)
